@@ -204,8 +204,7 @@ public class Sudoku
 		do {
 			// Pick a random cell of the matrix
 			do {
-				// Range(0, 80) never picks cell 80.
-				conv_indx = Random.Range (0, 80);
+				conv_indx = Random.Range (0, 81);
 			} while (mask [conv_indx] != 0 || backtrack [conv_indx] != 0);
 
 			// Store it's value and pick a random value of the cell's available list  
@@ -297,7 +296,7 @@ public class Sudoku
 
 		do {
 			do {
-				conv_indx = Random.Range (0, 80);
+				conv_indx = Random.Range (0, 81);
 			} while (mask [conv_indx] == 0 || backtrack [conv_indx] == 0);
 			conv_indx_save = mask [conv_indx];
 			int result;
