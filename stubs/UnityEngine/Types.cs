@@ -9,7 +9,6 @@ namespace UnityEngine
         public float x, y, z;
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
         public Vector3(float x, float y) : this(x, y, 0f) { }
-        public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
     }
 
     public struct Quaternion
@@ -28,7 +27,6 @@ namespace UnityEngine
         {
             return new Color(Mathf.Lerp(a.r, b.r, t), Mathf.Lerp(a.g, b.g, t), Mathf.Lerp(a.b, b.b, t), Mathf.Lerp(a.a, b.a, t));
         }
-        public override string ToString() { return string.Format("RGBA({0:0.##}, {1:0.##}, {2:0.##}, {3:0.##})", r, g, b, a); }
     }
 
     public enum KeyCode { None = 0, Return = 13, Escape = 27 }
