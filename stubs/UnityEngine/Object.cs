@@ -151,10 +151,9 @@ namespace UnityEngine
         {
             if (active == value) return;
             bool before = activeInHierarchy;
+            if (before && !value) Deactivated();
             active = value;
-            bool after = activeInHierarchy;
-            if (!before && after) Activated();
-            else if (before && !after) { active = true; Deactivated(); active = false; }
+            if (!before && activeInHierarchy) Activated();
         }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
