@@ -98,10 +98,8 @@ public class JobTests : SceneTest
         shown = Run("tap " + given / 9 + " " + given % 9, "click " + ColorButton(Game.Mask[given / 9, given % 9] % 9 + 1));
         Assert.Equal(Game.Mask[given / 9, given % 9], Game.Matrix[given / 9, given % 9]);
 
-        int full = Enumerable.Range(1, 9).OrderByDescending(k => Game.Matrix.Cast<int>().Count(v => v == k)).First();
-        for (int r = 0; r < 9; r++)
-            for (int c = 0; c < 9; c++)
-                if (Game.Mask[r, c] == 0 && Game.Save[r, c] == full) shown = Run("tap " + r + " " + c, "click " + ColorButton(full));
+        int full = MostUsedColour();
+        shown = Place(colour => colour == full);
         Assert.Contains(ColorButton(full) + "=" + full + " off", shown);
     }
 
@@ -157,7 +155,7 @@ public class JobTests : SceneTest
         string shown = Run("show");
         Assert.Contains("dialog WINNER", shown);
         float time = GamePlay.control.PlayingTime;
-        string clock = string.Format("{0:00}:{1:00}", (int)time / 60, (int)time % 60);
+        string clock = Clock(time);
         Assert.Contains("BestTime: " + clock, shown);
         Assert.Contains("YourTime: " + clock, shown);
         Assert.Contains("YourLevel: Beginner", shown);
@@ -249,7 +247,7 @@ public class JobTests : SceneTest
         float time = GamePlay.control.PlayingTime;
         Restart();
         shown = Run("click Stats");
-        string clock = string.Format("{0:00}:{1:00}", (int)time / 60, (int)time % 60);
+        string clock = Clock(time);
         Assert.Contains("PANEL_1.BestTime: " + clock, shown);
         Assert.Contains("PANEL_1.LastGame: " + clock, shown);
         Assert.Contains("PANEL_1.Wins: 1", shown);

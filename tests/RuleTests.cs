@@ -74,11 +74,8 @@ public class RuleTests : SceneTest
     public void AUsedUpColourCanStillBeNoted()
     {
         Run("click Play", "click Beginner");
-        int full = Enumerable.Range(1, 9).OrderByDescending(k => Game.Matrix.Cast<int>().Count(v => v == k)).First();
-        string shown = "";
-        for (int r = 0; r < 9; r++)
-            for (int c = 0; c < 9; c++)
-                if (Game.Mask[r, c] == 0 && Game.Save[r, c] == full) shown = Run("tap " + r + " " + c, "click " + ColorButton(full));
+        int full = MostUsedColour();
+        string shown = Place(colour => colour == full);
         Assert.Contains(ColorButton(full) + "=" + full + " off", shown);
         Assert.DoesNotContain(" off", Run("click Notes"));
         Assert.Contains(ColorButton(full) + "=" + full + " off", Run("click Notes"));

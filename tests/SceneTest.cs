@@ -66,11 +66,30 @@ public abstract class SceneTest : IDisposable
         return null;
     }
 
-    /// <summary>Taps each blank cell and places its right colour.</summary>
-    protected void Solve()
+    /// <summary>Taps each blank cell whose right colour is asked for and places that colour.</summary>
+    protected string Place(Func<int, bool> colours)
     {
+        string shown = "";
         for (int r = 0; r < 9; r++)
             for (int c = 0; c < 9; c++)
-                if (Game.Mask[r, c] == 0) Run("tap " + r + " " + c, "click " + ColorButton(Game.Save[r, c]));
+                if (Game.Mask[r, c] == 0 && colours(Game.Save[r, c])) shown = Run("tap " + r + " " + c, "click " + ColorButton(Game.Save[r, c]));
+        return shown;
+    }
+
+    protected void Solve()
+    {
+        Place(colour => true);
+    }
+
+    /// <summary>The colour with the most cells on the board.</summary>
+    protected static int MostUsedColour()
+    {
+        return Enumerable.Range(1, 9).OrderByDescending(k => Game.Matrix.Cast<int>().Count(v => v == k)).First();
+    }
+
+    /// <summary>A time as the clock shows it under an hour.</summary>
+    protected static string Clock(float time)
+    {
+        return string.Format("{0:00}:{1:00}", (int)time / 60, (int)time % 60);
     }
 }
