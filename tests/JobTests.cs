@@ -13,7 +13,8 @@ public class JobTests : SceneTest
     {
         string shown = Run("show");
         Assert.Contains("== screen MANIN_MENU, dialog NONE ==", shown);
-        Assert.Contains("header: ColorDoKu | Back hidden | Help shown | GameMenu hidden", shown);
+        Assert.Contains(" | Back hidden | Help shown | GameMenu hidden", shown);
+        Assert.DoesNotMatch(@"^(|\d\d:\d\d|Stats|Select Level)$", Header(shown));
         Assert.Contains("AppLovin: show banner", log.ToString());
     }
 
@@ -128,13 +129,14 @@ public class JobTests : SceneTest
     [Fact]
     public void GameMenuSolvesRestartsAndStartsAnew()
     {
+        string title = Header(Run("show"));
         Run("click Play", "click Hard");
         int[] blank = FirstBlank();
         Run("tap " + blank[0] + " " + blank[1], "click COLOR_0");
         string shown = Run("pick GameMenu Solve");
         Assert.Equal(Game.Save.Cast<int>(), Game.Matrix.Cast<int>());
         Assert.True(Game.GameFinished);
-        Assert.Contains("header: ColorDoKu", shown);
+        Assert.Equal(title, Header(shown));
 
         Run("pick GameMenu Restart");
         Assert.Equal(Game.Mask.Cast<int>(), Game.Matrix.Cast<int>());

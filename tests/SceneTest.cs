@@ -53,6 +53,13 @@ public abstract class SceneTest : IDisposable
         return rows[row].Replace("| ", "").Substring(col * 4, 4);
     }
 
+    /// <summary>The header's text on the screen shown.</summary>
+    protected static string Header(string shown)
+    {
+        string line = shown.Split('\n').First(l => l.StartsWith("header: "));
+        return line.Substring(8, line.IndexOf(" | ") - 8);
+    }
+
     protected static string ColorButton(int colour)
     {
         return "COLOR_" + (colour + 9) % 10;

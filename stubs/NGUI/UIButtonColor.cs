@@ -5,8 +5,8 @@ using UnityEngine;
 public class UIButtonColor : MonoBehaviour
 {
     public GameObject tweenTarget;
-    public Color hover = new Color(0.6f, 1f, 0.2f, 1f);
-    public Color pressed = Color.grey;
+    public Color hover;
+    public Color pressed;
     const float duration = 0.2f;
 
     protected Color mColor;
