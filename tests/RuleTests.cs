@@ -58,15 +58,16 @@ public class RuleTests : SceneTest
     public void AColourTwiceInAGroupIsAConflict()
     {
         Run("click Play", "click Beginner");
-        int[] blank = FirstBlank();
-        int r0 = blank[0] / 3 * 3, c0 = blank[1] / 3 * 3;
-        int[] given = (from r in Enumerable.Range(r0, 3) from c in Enumerable.Range(c0, 3)
-                       where r != blank[0] && c != blank[1] && Game.Mask[r, c] > 0 select new[] { r, c }).First();
+        int[][] cells = (from r in Enumerable.Range(0, 9) from c in Enumerable.Range(0, 9) select new[] { r, c }).ToArray();
+        int[][] pair = (from b in cells where Game.Mask[b[0], b[1]] == 0
+                        from g in cells where g[0] != b[0] && g[1] != b[1] && g[0] / 3 == b[0] / 3 && g[1] / 3 == b[1] / 3 && Game.Mask[g[0], g[1]] > 0
+                        select new[] { b, g }).First();
+        int[] blank = pair[0], given = pair[1];
         int colour = Game.Mask[given[0], given[1]];
         string shown = Run("tap " + blank[0] + " " + blank[1], "click " + ColorButton(colour));
         Assert.EndsWith("!", Cell(shown, blank[0], blank[1]));
         Assert.EndsWith("!", Cell(shown, given[0], given[1]));
-        Assert.Equal(2 + Enumerable.Range(0, 9).Count(i => Game.Mask[blank[0], i] == colour || Game.Mask[i, blank[1]] == colour),
+        Assert.Equal(2 + Enumerable.Range(0, 9).Count(i => Game.Mask[blank[0], i] == colour) + Enumerable.Range(0, 9).Count(i => Game.Mask[i, blank[1]] == colour),
             Enumerable.Range(0, 81).Count(i => Cell(shown, i / 9, i % 9).EndsWith("!")));
     }
 
