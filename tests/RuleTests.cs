@@ -67,8 +67,8 @@ public class RuleTests : SceneTest
         string shown = Run("tap " + blank[0] + " " + blank[1], "click " + ColorButton(colour));
         Assert.EndsWith("!", Cell(shown, blank[0], blank[1]));
         Assert.EndsWith("!", Cell(shown, given[0], given[1]));
-        Assert.Equal(2 + Enumerable.Range(0, 9).Count(i => Game.Mask[blank[0], i] == colour) + Enumerable.Range(0, 9).Count(i => Game.Mask[i, blank[1]] == colour),
-            Enumerable.Range(0, 81).Count(i => Cell(shown, i / 9, i % 9).EndsWith("!")));
+        Assert.Equal(2 + cells.Count(c => (c[0] == blank[0] || c[1] == blank[1]) && Game.Mask[c[0], c[1]] == colour),
+            cells.Count(c => Cell(shown, c[0], c[1]).EndsWith("!")));
     }
 
     [Fact]
