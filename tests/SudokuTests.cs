@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading.Tasks;
 using Xunit;
 
 /// <summary>The flat-board Sudoku class and the SHA-1 helper, used on their own.</summary>
@@ -34,7 +35,7 @@ public class SudokuTests
     public void NewGameMakesAPuzzleOfTheSolvedBoard(int level)
     {
         Sudoku sudoku = new Sudoku();
-        sudoku.newGame(level);
+        Assert.True(Task.Run(() => sudoku.newGame(level)).Wait(30000), "newGame never ends");
         int[] puzzle = (int[])sudoku.Matrix.Clone();
         sudoku.solveGame();
         int[] solved = sudoku.Matrix;
