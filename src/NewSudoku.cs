@@ -545,11 +545,11 @@ public class NewSudoku {
     }
 
     /// <summary>
-    /// Does not set gameFinished or rerun the checks; the LOAD state in SudokuGenerator calls
-    /// refreshBoard for that.
+    /// Does not rerun the checks; the LOAD state in SudokuGenerator calls refreshBoard for that.
     /// </summary>
     public void loadSavedGame(GameData gd) {
         sudokuLevel = gd.level;
+        gameFinished = false;
         mask = gd.mask;
         matrix = gd.matrix;
         notes = gd.notes;

@@ -232,6 +232,10 @@ public class JobTests : SceneTest
         Assert.Equal(board.Cast<int>(), Game.Matrix.Cast<int>());
         Assert.True(Game.Notes[blank[0], blank[1], 2]);
         Assert.InRange(GamePlay.control.PlayingTime, time, time + 1f);
+
+        Run("pick GameMenu Solve");
+        GamePlay.control.loadSavedGame();
+        Assert.Contains("dialog NONE", Run("tap " + blank[0] + " " + blank[1], "click COLOR_9"));
     }
 
     [Fact]
