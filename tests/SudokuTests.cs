@@ -29,13 +29,13 @@ public class SudokuTests
         return true;
     }
 
-    [Theory]
+    [Theory(Timeout = 30000)]
     [InlineData(0)]
     [InlineData(1)]
-    public void NewGameMakesAPuzzleOfTheSolvedBoard(int level)
+    public async Task NewGameMakesAPuzzleOfTheSolvedBoard(int level)
     {
         Sudoku sudoku = new Sudoku();
-        Assert.True(Task.Run(() => sudoku.newGame(level)).Wait(30000), "newGame never ends");
+        await Task.Run(() => sudoku.newGame(level));
         int[] puzzle = (int[])sudoku.Matrix.Clone();
         sudoku.solveGame();
         int[] solved = sudoku.Matrix;
