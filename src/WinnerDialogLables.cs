@@ -10,10 +10,7 @@ public class WinnerDialogLables : MonoBehaviour {
         LABEL_YOUR_SCORE,
         LABEL_YOUR_LEVEL
     }
-    /// <summary>
-    /// 0 is LABEL_BEST_SCORE.
-    /// </summary>
-    public LABLE_TYPE labelType = 0;
+    public LABLE_TYPE labelType = LABLE_TYPE.LABEL_BEST_SCORE;
     private UILabel mLbl;
 	
 	void Start () {
