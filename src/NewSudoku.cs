@@ -71,11 +71,11 @@ public class NewSudoku {
     /// The third index is the colour, so valid values are 1..9; index 0 exists but nothing here
     /// sets it.
     /// </summary>
-    public void changeNode(int X, int Y, int color) {
+    public void changeNote(int X, int Y, int color) {
         notes[X, Y, color] = !notes[X, Y, color];
     }
 
-    public void clearNodes(int X, int Y) {
+    public void clearNotes(int X, int Y) {
         for (int i = 0 ; i < 10 ; i++) {
             notes[X, Y, i] = false;
         }
@@ -486,7 +486,7 @@ public class NewSudoku {
             if (color > 0)
                 notes[X, Y, color] = !notes[X, Y, color];
             else
-                clearNodes(X, Y);
+                clearNotes(X, Y);
         } else if (mask[X, Y] == 0) {
             setMatrix(X, Y, color);
 
