@@ -129,24 +129,24 @@ public class Sudoku
 		int[] buf = new int[9];
 		int[] avail;
 
-		col = (int)Mathf.Floor (cell / 9);
-		row = cell % 9;
+		row = (int)Mathf.Floor (cell / 9);
+		col = cell % 9;
 		for (i = 0; i < 9; i++) {
-			j = col * 9 + i;
+			j = row * 9 + i;
 			if (matrix [j] > 0) {
 				buf [matrix [j] - 1] = 1;
 			}
 		}
 
 		for (i = 0; i < 9; i++) {
-			j = i * 9 + row;
+			j = i * 9 + col;
 			if (matrix [j] > 0) {
 				buf [matrix [j] - 1] = 1;
 			}
 		}
 
-		sqy = col - col % 3;
-		sqx = row - row % 3;
+		sqy = row - row % 3;
+		sqx = col - col % 3;
 		for (i = sqy; i< sqy + 3; i++) {
 			for (j = sqx; j < sqx + 3; j++) {
 				if (matrix [i * 9 + j] > 0) {
@@ -177,9 +177,9 @@ public class Sudoku
 			// The upper bound is excluded, so the last element never moves.
 			sqy = Random.Range (0, j - 1);
 			sqx = Random.Range (0, j - 1);
-			col = avail [sqy];
+			row = avail [sqy];
 			avail [sqy] = avail [sqx];
-			avail [sqx] = col;
+			avail [sqx] = row;
 		}
 
 		return avail;
