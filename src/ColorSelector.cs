@@ -46,10 +46,10 @@ public class ColorSelector : MonoBehaviour
 
     void OnClick() {
         // Cells are numbered 0..80 row by row, e.g. cell 40 gives row 4, column 4.
-        int a = Mathf.FloorToInt(GamePlay.control.SelectedCube / 9f);
-        int b = GamePlay.control.SelectedCube % 9;
+        int x = Mathf.FloorToInt(GamePlay.control.SelectedCube / 9f);
+        int y = GamePlay.control.SelectedCube % 9;
 
-        GamePlay.control.mNewSudoku.setColor(a, b, myColor, GamePlay.control.NoteMode);
+        GamePlay.control.mNewSudoku.setColor(x, y, myColor, GamePlay.control.NoteMode);
 
         // The tick stays only for a note on a real colour.
         if (checkbox != null) {

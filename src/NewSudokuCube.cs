@@ -68,15 +68,15 @@ public class NewSudokuCube : MonoBehaviour {
     
     void refreshBorders() {
         //selected
-        int refY = Mathf.FloorToInt(GamePlay.control.SelectedCube / 9f);
-        int refX = GamePlay.control.SelectedCube % 9;
+        int refX = Mathf.FloorToInt(GamePlay.control.SelectedCube / 9f);
+        int refY = GamePlay.control.SelectedCube % 9;
         
         //if selected change lines
-        if (refY == X && refX == Y && !GamePlay.control.mNewSudoku.GameFinished) {
+        if (refX == X && refY == Y && !GamePlay.control.mNewSudoku.GameFinished) {
             spriteBorder.color = Color.white;
         } else {
             spriteBorder.color = new Color(0f, 0f, 0f, 0f);
-            int selectedValue = GamePlay.control.mNewSudoku.Matrix[refY, refX];
+            int selectedValue = GamePlay.control.mNewSudoku.Matrix[refX, refY];
             // Cells sharing the selected cell's non-zero colour get a half-white border. Nothing
             // is highlighted once the game is finished.
             if (selectedValue > 0 && selectedValue == color && !GamePlay.control.mNewSudoku.GameFinished) {
@@ -89,7 +89,7 @@ public class NewSudokuCube : MonoBehaviour {
             // When the selected cell is empty, this block overrides the one above: filled cells in
             // its row or column get a grey border.
             if (selectedValue == 0) {
-                if (refY == X || refX == Y) {
+                if (refX == X || refY == Y) {
                     if (color != 0) {
                         spriteBorder.color = new Color(0.5f, 0.5f, 0.5f, 0.8f);
                     } else {

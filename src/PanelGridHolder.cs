@@ -30,13 +30,13 @@ public class PanelGridHolder : MonoBehaviour {
 	}
     
     void OnRefreshGame() {
-        int refY = Mathf.FloorToInt(GamePlay.control.SelectedCube / 9f);
-        int refX = GamePlay.control.SelectedCube % 9;
+        int refX = Mathf.FloorToInt(GamePlay.control.SelectedCube / 9f);
+        int refY = GamePlay.control.SelectedCube % 9;
         
         // In note mode the nine colour buttons show the selected cell's notes as checked.
         if (GamePlay.control.NoteMode) {        
             for (int i = 0; i < 9; i++) {
-                buttons[i].GetComponent<ColorSelector>().setChecked(GamePlay.control.mNewSudoku.Notes[refY, refX, i+1]);
+                buttons[i].GetComponent<ColorSelector>().setChecked(GamePlay.control.mNewSudoku.Notes[refX, refY, i+1]);
             }
         }
         
