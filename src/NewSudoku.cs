@@ -365,11 +365,10 @@ public class NewSudoku {
                 char l = sudoku.solved[i * 9 + j];
 
                 if (r != '.') {
-                    // 48 is the code of '0', so a digit character becomes 0..9.
-                    matrix[i, j] = ((int)r - 48);
+                    matrix[i, j] = r - '0';
                 }
 
-                save[i, j] = ((int)l - 48);
+                save[i, j] = l - '0';
 
             }
         }
