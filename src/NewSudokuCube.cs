@@ -41,8 +41,6 @@ public class NewSudokuCube : MonoBehaviour {
             uiSpriteTile.spriteName = spriteNameMaskFalse;
         }
         
-        bool selected = GamePlay.control.SelectedCube == X * 9 + Y;
-          
         // The cell value indexes CUBE_COLORS. The value 0 means empty.
         color = GamePlay.control.mNewSudoku.Matrix[X, Y];
         uiSpriteTile.color = GamePlay.control.CUBE_COLORS[color];
